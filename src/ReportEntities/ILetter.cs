@@ -1,0 +1,11 @@
+using System;
+using Entities;
+
+namespace ReportEntities
+{
+    public interface ILetter
+    {
+        Guid AgencyUID { get; }
+        void SetUpLetterInfo(User user, AgenciesView agency);
+    }
+}

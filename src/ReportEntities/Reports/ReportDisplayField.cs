@@ -1,0 +1,7 @@
+namespace ReportEntities.Reports
+{
+    public class ReportDisplayField
+    {
+        public string FieldName { get; set; }
+    }
+}
