@@ -76,21 +76,15 @@ namespace DevExpress.XtraRichEdit
             {
                 foreach (var element in paragraph.Descendants())
                 {
-                    string field = MergeFieldName(element);
-                    if (field != string.Empty)
-                        rtf.Append(@"{\field{\*\fldinst MERGEFIELD " + field + @"}{\fldrslt }}");
-                    else if (element.Name == W + "t" && !element.Ancestors().Any(a => MergeFieldName(a) != string.Empty))
+                    var field = Regex.Match((string)element.Attribute(W + "instr") ?? string.Empty, @"MERGEFIELD\s+""?(\w+)");
+                    if (field.Success)
+                        rtf.Append(@"{\field{\*\fldinst MERGEFIELD " + field.Groups[1].Value + @"}{\fldrslt }}");
+                    else if (element.Name == W + "t" && element.Parent.Parent.Name != W + "fldSimple")
                         rtf.Append(Document.Escape(element.Value));
                 }
                 rtf.Append(@"\par ");
             }
             Document.RtfText = rtf.Append("}").ToString();
-        }
-
-        private static string MergeFieldName(XElement element)
-        {
-            if (element.Name != W + "fldSimple") return string.Empty;
-            return Regex.Match((string)element.Attribute(W + "instr") ?? string.Empty, @"MERGEFIELD\s+""?(\w+)").Groups[1].Value;
         }
     }
 }

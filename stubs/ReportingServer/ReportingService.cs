@@ -1,5 +1,5 @@
-// Stand-in for the back-end server ReportingService, which can't be had here: it answers what ReportsShared calls
-// on it from the SQLite database that the app setting ReportingDatabase names (schema: reporting.sql).
+// Stand-in for the back-end server ReportingService, which can't be had here: it answers ReportsShared's calls
+// from the SQLite database that the app setting ReportingDatabase names (schema: reporting.sql).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -31,8 +31,8 @@ namespace ReportingServer
 
         public List<ReportDisplayField> GetDisplayFields(string datasetCode, bool distinct, bool displayInSearch)
         {
-            return Query<ReportDisplayField>(string.Format("SELECT {0}FieldName FROM ReportDisplayField WHERE DatasetCode = @Code{1}",
-                distinct ? "DISTINCT " : string.Empty, displayInSearch ? " AND DisplayInSearch = 1" : string.Empty), new ParameterItem("Code", datasetCode));
+            return Query<ReportDisplayField>("SELECT " + (distinct ? "DISTINCT " : "") + "FieldName FROM ReportDisplayField WHERE DatasetCode = @Code"
+                + (displayInSearch ? " AND DisplayInSearch = 1" : ""), new ParameterItem("Code", datasetCode));
         }
 
         public List<ReportLayout> ReturnLayouts()
@@ -65,35 +65,29 @@ namespace ReportingServer
             return Query(typeof(T), sql, parameters).Cast<T>().ToList();
         }
 
-        // Runs sql and maps each row's columns onto the type's properties of the same names (a byte[] takes the first column).
+        // Maps each row's columns onto the type's properties of the same names; a byte[] is the first column.
         private static List<object> Query(Type type, string sql, ParameterItem[] parameters)
         {
             var rows = new List<object>();
             using (var connection = new SqliteConnection(ConfigurationManager.AppSettings["ReportingDatabase"]))
             {
                 connection.Open();
-                var command = connection.CreateCommand();
-                command.CommandText = sql;
-                foreach (ParameterItem parameter in parameters)
-                    command.Parameters.AddWithValue("@" + parameter.Name, parameter.Value is Guid ? parameter.Value.ToString() : parameter.Value ?? DBNull.Value);
-                using (var reader = command.ExecuteReader())
-                    while (reader.Read())
+                var command = new SqliteCommand(sql, connection);
+                foreach (ParameterItem p in parameters)
+                    command.Parameters.AddWithValue("@" + p.Name, p.Value is Guid ? p.Value.ToString() : p.Value ?? DBNull.Value);
+                var reader = command.ExecuteReader();
+                while (reader.Read())
+                {
+                    object row = type == typeof(byte[]) ? reader.GetValue(0) : Activator.CreateInstance(type);
+                    for (int i = 0; i < reader.FieldCount; i++)
                     {
-                        if (type == typeof(byte[]))
-                        {
-                            rows.Add(reader.IsDBNull(0) ? null : reader.GetValue(0));
-                            continue;
-                        }
-                        object row = Activator.CreateInstance(type);
-                        for (int i = 0; i < reader.FieldCount; i++)
-                        {
-                            var property = type.GetProperty(reader.GetName(i));
-                            if (property == null || reader.IsDBNull(i)) continue;
-                            object value = reader.GetValue(i);
-                            property.SetValue(row, property.PropertyType == typeof(Guid) ? Guid.Parse((string)value) : Convert.ChangeType(value, property.PropertyType));
-                        }
-                        rows.Add(row);
+                        var property = type.GetProperty(reader.GetName(i));
+                        if (property == null || reader.IsDBNull(i)) continue;
+                        object value = reader.GetValue(i);
+                        property.SetValue(row, property.PropertyType == typeof(Guid) ? Guid.Parse((string)value) : Convert.ChangeType(value, property.PropertyType));
                     }
+                    rows.Add(row);
+                }
             }
             return rows;
         }

@@ -7,7 +7,7 @@ namespace ReportingServer
 {
     public class ThinDataService
     {
-        // What the flag selects is the real server's business: the callers never say, so it selects nothing here.
+        // The callers never say what the flag selects, so it selects nothing here.
         public List<AgenciesView> GetAgenciesViews(bool flag)
         {
             return ReportingService.Query<AgenciesView>("SELECT * FROM AgenciesView");
