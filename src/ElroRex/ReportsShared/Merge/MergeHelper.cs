@@ -98,10 +98,10 @@ namespace ReportsShared
                 GUIDListString.Append("(");
                 foreach (Guid guid in guidList)
                 {
-                    GUIDListString.Append(String.Format("'{0}'", guid));
-
-                    if (guid != guidList[guidList.Count - 1])
+                    if (GUIDListString.Length > 1)
                         GUIDListString.Append(", ");
+
+                    GUIDListString.Append(String.Format("'{0}'", guid));
                 }
                 GUIDListString.Append(")");
             }
