@@ -13,7 +13,6 @@ using Xunit;
 
 namespace Tests
 {
-    // One test a job, joined to the stand-in back end as the example is.
     public class JobTests
     {
         static readonly Guid RtfTemplate = G(1), WordTemplate = G(2), Customer = G(3), Orphan = G(4), Agency = G(5),
@@ -55,7 +54,9 @@ INSERT INTO Users VALUES ('{6}', 'Dana');", RtfTemplate, WordTemplate, Customer,
         [Fact]
         public void RtfLetterMergesTheRecordItsContactAgencyAndUser()
         {
-            string rtf = new MergeHelper().GetRtfFromRecord(RtfTemplate, Customer, "CUSRR", User);
+            var helper = new MergeHelper();
+            helper.GetRtfFromRecord(RtfTemplate, Orphan, "CUSRR", User);
+            string rtf = helper.GetRtfFromRecord(RtfTemplate, Customer, "CUSRR", User);
             Assert.Equal(@"{\rtf1\ansi\pard Jane Sam Harbor Dana\par}", rtf);
         }
 

@@ -34,6 +34,7 @@ namespace ReportsShared
         {
             _userUID = userUID;
             _datasetCode = Methods.GetDatasetCode(datasetCode);
+            _uidList.Clear();
             _uidList.Add(recordUID);
            
             _mergeTemplateView = _reportingService.GetMergeTemplateView(templateUID);
