@@ -54,8 +54,7 @@ namespace ReportsShared
         }
         public static dynamic ReturnDataSource(ReportDatasetCode resultCode, string query, List<ParameterItem> listParameters, bool letters, bool includeExtended = false,Guid? userUID = null)
         {
-            dynamic possibleList = null;
-           possibleList = _reportingService.GetReportResults(resultCode.Name, query, listParameters, resultCode.AlternativeName);
+            dynamic possibleList = _reportingService.GetReportResults(resultCode.Name, query, listParameters, resultCode.AlternativeName);
             if (includeExtended) AppendExtendedLetterInformation(possibleList);
             if (letters) SetUpLetters(possibleList, userUID);
             return possibleList;

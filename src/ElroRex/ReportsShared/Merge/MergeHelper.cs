@@ -52,7 +52,6 @@ namespace ReportsShared
 
         private string GetBlindMergeRtf()
         {
-            string rtfString = string.Empty;
             RichEditDocumentServer richEditControl = new RichEditDocumentServer();
             RichEditDocumentServer secondControl = new RichEditDocumentServer();
             richEditControl.Options.MailMerge.DataSource = _datasource;
@@ -77,8 +76,7 @@ namespace ReportsShared
             string sqlString = BuildSQLToPopulateLetters(datasetCode, BuildGuidStringForLetters(objectUIDList));
             sqlString = GenerateSQL(_datasetCode, sqlString);
 
-            var source = Methods.ReturnDataSource(_datasetCode, sqlString, new List<ParameterItem>(), true, true, _userUID);
-            return source;
+            return Methods.ReturnDataSource(_datasetCode, sqlString, new List<ParameterItem>(), true, true, _userUID);
         }
 
         public string BuildSQLToPopulateLetters(string dataset, string guidList)
