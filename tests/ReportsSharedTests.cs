@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests
 {
-    public class JobTests
+    public class ReportsSharedTests
     {
         static readonly Guid RtfTemplate = G(1), WordTemplate = G(2), Customer = G(3), Orphan = G(4), Agency = G(5),
             Contact = G(6), User = G(7), Category = G(8), EmptyCategory = G(9), Layout = G(10);
@@ -22,7 +22,7 @@ namespace Tests
 
         static string Field(string name) => @"{\field{\*\fldinst MERGEFIELD " + name + @"}{\fldrslt x}}";
 
-        static JobTests()
+        static ReportsSharedTests()
         {
             File.Delete("reporting.db");
             using (var connection = new SqliteConnection(ConfigurationManager.AppSettings["ReportingDatabase"]))
