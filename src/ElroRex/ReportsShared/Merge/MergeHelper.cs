@@ -82,9 +82,7 @@ namespace ReportsShared
         public string BuildSQLToPopulateLetters(string dataset, string guidList)
         {
             StringBuilder sqlClause = new StringBuilder();
-            string tempKeyField = _datasetCode.Keyfield;
-
-            sqlClause.Append(String.Format("WHERE {0} in {1}", tempKeyField, guidList));
+            sqlClause.Append(String.Format("WHERE {0} in {1}", _datasetCode.Keyfield, guidList));
 
             return sqlClause.ToString();
         }
